@@ -81,8 +81,7 @@ namespace MyRadio
         
         public double SigStrength()
         {
-            // Returns a fixed value and does not read the tuner.
-            return 2.13;
+            return FMRadio.Instance.SignalStrength;
         }
         /// <summary>
         /// Steps 0.1 up and wraps past 105.00 back to 89.00, for example 105.0 steps to 105.1 and

@@ -217,12 +217,12 @@ namespace MyRadio
             string tmpFreq = "";
             double editFreq = 0.0;
             string tmpTitle = "";
-            // The mode defaults to ADD when no F parameter is given, but editShow then stays null
-            // until Ok builds one.
-            Mode = "ADD";
 
             if (OldTime == "")
             {
+                // The mode defaults to ADD when no F parameter is given, but editShow then stays null
+                // until Ok builds one.
+                Mode = "ADD";
                 if (NavigationContext.QueryString.TryGetValue("F", out RadioMode))
                 {
                     switch (RadioMode)
