@@ -66,7 +66,7 @@ namespace Phone
         {
             Run(() =>
             {
-                Page.NavigatedFrom(new NavigationEventArgs(null));
+                Page.NavigatedFrom(new NavigationEventArgs());
                 PhoneApplicationService.Current.OnClosing();
                 IsolatedStorageSettings.ApplicationSettings.Save();
             });
@@ -134,7 +134,7 @@ namespace Phone
                 case "deactivate":
                     Run(() =>
                     {
-                        Page.NavigatedFrom(new NavigationEventArgs(null));
+                        Page.NavigatedFrom(new NavigationEventArgs());
                         PhoneApplicationService.Current.OnDeactivated();
                         IsolatedStorageSettings.ApplicationSettings.Save();
                     });
@@ -143,7 +143,7 @@ namespace Phone
                     Run(() =>
                     {
                         PhoneApplicationService.Current.OnActivated();
-                        Page.NavigatedTo(new NavigationEventArgs(null));
+                        Page.NavigatedTo(new NavigationEventArgs());
                     });
                     break;
                 case "show":

@@ -16,22 +16,10 @@ namespace System.Windows.Navigation
 {
     public class NavigationEventArgs : EventArgs
     {
-        public NavigationEventArgs(Uri uri)
-        {
-            Uri = uri;
-        }
-
-        public Uri Uri { get; private set; }
     }
 
     public class NavigationFailedEventArgs : EventArgs
     {
-        public NavigationFailedEventArgs(Uri uri)
-        {
-            Uri = uri;
-        }
-
-        public Uri Uri { get; private set; }
     }
 
     public class NavigationContext
@@ -104,7 +92,7 @@ namespace Microsoft.Phone.Controls
             {
                 if (NavigationFailed != null)
                 {
-                    NavigationFailed(this, new NavigationFailedEventArgs(source));
+                    NavigationFailed(this, new NavigationFailedEventArgs());
                 }
                 throw new InvalidOperationException("No page at " + source);
             }
@@ -120,7 +108,7 @@ namespace Microsoft.Phone.Controls
             PhoneApplicationPage page = (PhoneApplicationPage)Activator.CreateInstance(pageType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DoNotWrapExceptions, null, null, null);
             page.NavigationContext = new NavigationContext(query);
             page.NavigationService = new NavigationService(this);
-            NavigationEventArgs args = new NavigationEventArgs(source);
+            NavigationEventArgs args = new NavigationEventArgs();
             if (Page != null)
             {
                 Page.NavigatedFrom(args);
@@ -132,7 +120,7 @@ namespace Microsoft.Phone.Controls
 
         public void GoBack()
         {
-            NavigationEventArgs args = new NavigationEventArgs(null);
+            NavigationEventArgs args = new NavigationEventArgs();
             Page.NavigatedFrom(args);
             Arrive(backStack.Pop(), args);
         }

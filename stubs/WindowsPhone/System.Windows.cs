@@ -117,10 +117,10 @@ namespace System.Windows
     {
         public Thickness(double uniformLength)
         {
-            Left = Top = Right = Bottom = uniformLength;
+            Uniform = uniformLength;
         }
 
-        public double Left, Top, Right, Bottom;
+        internal readonly double Uniform;
     }
 
     public class RoutedEventArgs : EventArgs
@@ -167,8 +167,6 @@ namespace System.Windows
         {
             Resources = new ResourceDictionary();
         }
-
-        public string Name { get; set; }
 
         public FrameworkElement Parent { get; internal set; }
 

@@ -145,10 +145,6 @@ namespace System.Windows
             if (attribute.Name.Namespace == X && name == "Name" && component is FrameworkElement)
             {
                 ((FrameworkElement)component).Names[attribute.Value] = target;
-                if (target is FrameworkElement)
-                {
-                    ((FrameworkElement)target).Name = attribute.Value;
-                }
             }
             // Namespace declarations, x: directives and attached properties such as Grid.Row are not properties here.
             if (attribute.IsNamespaceDeclaration || attribute.Name.Namespace != XNamespace.None || name.Contains("."))
