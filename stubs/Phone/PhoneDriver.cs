@@ -214,9 +214,9 @@ namespace Phone
             {
                 action();
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                if (!app.OnUnhandledException(e))
+                if (!app.OnUnhandledException())
                 {
                     Running = false;
                     throw;

@@ -43,9 +43,9 @@ namespace System.Windows
         /// <summary>
         /// Raises UnhandledException and tells whether a handler marked the exception handled.
         /// </summary>
-        internal bool OnUnhandledException(Exception exception)
+        internal bool OnUnhandledException()
         {
-            ApplicationUnhandledExceptionEventArgs args = new ApplicationUnhandledExceptionEventArgs(exception);
+            ApplicationUnhandledExceptionEventArgs args = new ApplicationUnhandledExceptionEventArgs();
             if (UnhandledException != null)
             {
                 UnhandledException(this, args);
@@ -74,13 +74,6 @@ namespace System.Windows
 
     public class ApplicationUnhandledExceptionEventArgs : EventArgs
     {
-        public ApplicationUnhandledExceptionEventArgs(Exception ex)
-        {
-            ExceptionObject = ex;
-        }
-
-        public Exception ExceptionObject { get; private set; }
-
         public bool Handled { get; set; }
     }
 
@@ -117,10 +110,7 @@ namespace System.Windows
     {
         public Thickness(double uniformLength)
         {
-            Uniform = uniformLength;
         }
-
-        internal readonly double Uniform;
     }
 
     public class RoutedEventArgs : EventArgs
@@ -246,10 +236,7 @@ namespace System.Windows.Media
     {
         public SolidColorBrush(Color color)
         {
-            Color = color;
         }
-
-        public Color Color { get; set; }
     }
 
     public struct Color
