@@ -257,10 +257,10 @@ namespace MyRadio
         }
         private void ContentPanel_BindingValidationError(object sender, ValidationErrorEventArgs e)
         {
-            // The red border shows only while a binding error is active and hides when the error
-            // is removed.
+            // The red border and the message show only while a binding error is active and hide
+            // when the error is removed.
             errorBorder.Opacity = (e.Action == ValidationErrorEventAction.Removed) ? 0 : 100;
-            ErrorStationFreq.Text = "无效的频率.  值应该在84.7 和 107.7之间                     ";
+            ErrorStationFreq.Text = (e.Action == ValidationErrorEventAction.Removed) ? "" : "无效的频率.  值应该在84.7 和 107.7之间                     ";
             ErrorStationFreq.Visibility = Visibility.Visible;
         }
 
@@ -389,6 +389,8 @@ namespace MyRadio
                 if (_myStationName != value)
                 {
                     // Any change to the name counts as valid, including clearing it.
+                    _myStationName = value;
+                    OnPropertyChanged("MyStationName");
                     ErrorFlagStationName = false;
 
                     // Ok is enabled only when both the name flag and the frequency flag are clear.
@@ -421,10 +423,10 @@ namespace MyRadio
                     if (_myText != value)
                     {
                         ErrorStationFreq.Text = "";
-                        // The pattern is not anchored, so it succeeds if a match appears anywhere
-                        // in the text. The tenths digit must be odd: "98.5" and "101.3" match,
-                        // "98.4" does not.
-                        re = new Regex("[1][0-9][0-9][.][13579]|[0-9][0-9][.][13579]");
+                        // The pattern is anchored, so the whole text must match. The tenths digit
+                        // must be odd: "98.5" and "101.3" match, "98.4", "98.5x" and "101.15" do
+                        // not.
+                        re = new Regex("^([1][0-9][0-9][.][13579]|[0-9][0-9][.][13579])$");
                         subject = value;
                         m = re.Match(subject);
 
@@ -449,7 +451,7 @@ namespace MyRadio
                         }
                         
                         // A valid value up to 99.9 has at most four characters, like "98.5".
-                        // Longer text such as "098.5" or "98.55" is rejected here.
+                        // Longer text such as "098.5" or "98.55" already fails the pattern.
                         if ((Convert.ToDouble(value) <= 99.9) && (value.Length > 4))
                         {
                             ErrorStationFreq.Text = "无效的频率            ";
@@ -511,11 +513,11 @@ namespace MyRadio
                         }
 
                         // This point is reached only if every check passed, so the error state is
-                        // cleared and Ok is enabled.
+                        // cleared, and Ok is enabled once a name has been entered too.
                         txtBxFrequency.BorderThickness = new Thickness(0);
                         ErrorFlagStationFreq = false;
                         ErrorStationFreq.Text = "";
-                        if (!(ErrorFlagStationFreq))
+                        if (!(ErrorFlagStationFreq) && !(ErrorFlagStationName))
                         {
                             foreach (ApplicationBarIconButton appBarBtn in ApplicationBar.Buttons)
                             {

@@ -56,7 +56,10 @@ namespace MyRadio.Tests
         public void AddingAStationSavesItAndItsPresetTunesToIt()
         {
             Start();
-            Do("appbar my stations", "appbar add", "set txtBxStationName WXYZ", "set txtBxFrequency 98.5", "tap radioButton3", "appbar Ok");
+            Do("appbar my stations", "appbar add", "set txtBxFrequency 98.5");
+            Assert.False(Ok.IsEnabled);
+
+            Do("set txtBxStationName WXYZ", "tap radioButton3", "appbar Ok");
 
             Assert.IsType<StationList>(Page);
             Assert.Equal(new[] { "098.5;WXYZ;3" }, Saved("MyStationList.txt"));
@@ -70,6 +73,7 @@ namespace MyRadio.Tests
         [InlineData("98.4", "无效的频率            ")]
         [InlineData("098.5", "无效的频率            ")]
         [InlineData("107.9", "不是在84.7 和 107.7 之间        ")]
+        [InlineData("98.5x", "无效的频率            ")]
         [InlineData("94.7", "Station Already In Station List Use Edit")]
         [InlineData("107.7", "")]
         public void AddChecksTheFrequency(string frequency, string error)
