@@ -43,8 +43,9 @@ namespace MyRadio
 
         private string _myText;
         private int TimeChangeFlag = 0;
-        private bool ErrorFlagShowName = false;
-        private bool ErrorFlagShowFreq = false;
+        // Both flags start true, so Ok stays disabled until a name and a valid frequency are entered.
+        private bool ErrorFlagShowName = true;
+        private bool ErrorFlagShowFreq = true;
         private MediaHistoryItem mhItem;
         private Uri uri;
         private StreamResourceInfo sri;
@@ -75,9 +76,9 @@ namespace MyRadio
             {
                 if (_myStationName != value)
                 {
-                    // The name is never stored in the backing field, so its getter always returns
-                    // null. Any change clears the name error and enables Ok unless a frequency
-                    // error is set.
+                    // Any change clears the name error and enables Ok unless a frequency error is
+                    // set.
+                    _myStationName = value;
                     ErrorFlagShowName = false;
                     if (!ErrorFlagShowFreq & !ErrorFlagShowName)
                     {
@@ -109,10 +110,10 @@ namespace MyRadio
 
                     if (_myText != value)
                     {
-                        // The pattern is not anchored, so it only needs to find a match somewhere
-                        // in the input. Three digits need a leading 1, and the tenths digit must
-                        // be odd. For example, 101.1 and 88.5 pass, while 88.4 fails.
-                        Regex regex = new Regex(@"[1][0-9][0-9][.][13579]|[0-9][0-9][.][13579]");
+                        // The pattern is anchored, so the whole input must match. Three digits
+                        // need a leading 1, and the tenths digit must be odd. For example, 101.1
+                        // and 88.5 pass, while 88.4 and 88.5x fail.
+                        Regex regex = new Regex(@"^([1][0-9][0-9][.][13579]|[0-9][0-9][.][13579])$");
                         string num = value;
                         Match match;
                         match = regex.Match(num);
@@ -243,8 +244,8 @@ namespace MyRadio
                                 if (NavigationContext.QueryString.TryGetValue("Show", out tmpTitle))
                                 {
                                     editFreq = Convert.ToDouble(tmpFreq);
-                                    // Only encoded spaces are restored here; any other escapes
-                                    // remain in the title.
+                                    // The query string arrives unescaped, so this only turns a
+                                    // literal "%20" in a title into a space.
                                     tmpTitle = tmpTitle.Replace("%20", " ");
                                     editShow = new Show();
                                     foreach (var show in ShowStorage.myShows)
@@ -597,7 +598,7 @@ namespace MyRadio
         {
             // Opacity is clamped to the 0 to 1 range, so 100 simply shows the border fully.
             errorBorder.Opacity = (e.Action == ValidationErrorEventAction.Removed) ? 0 : 100;
-            ErrorShowFreq.Text = "无效的频率.  值应该在84.7 和 107.7之间                     ";
+            ErrorShowFreq.Text = (e.Action == ValidationErrorEventAction.Removed) ? "" : "无效的频率.  值应该在84.7 和 107.7之间                     ";
             ErrorShowFreq.Visibility = Visibility.Visible;
         }
         private void txtbxShowFreq_TextChanged(object sender, TextChangedEventArgs e)

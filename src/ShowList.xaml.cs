@@ -60,9 +60,8 @@ namespace MyRadio
                 // "000.0" pads to three integer digits, so 98.5 becomes "098.5" in the query
                 // string.
                 bFreq = show.Freq.ToString("000.0");
-                // Spaces are escaped by hand because the title is placed directly into the query
-                // string.
-                bName = show.Title.Replace(" ", "%20");
+                // The title is escaped because it is placed directly into the query string.
+                bName = Uri.EscapeDataString(show.Title);
 
                 string parms = "/MyRadio;component/ShowAddEditPage.xaml?F=EDIT&Freq=" + bFreq + "&Show=" + bName;
                 NavigationService.Navigate(new Uri(parms, UriKind.Relative));

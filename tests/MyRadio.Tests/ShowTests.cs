@@ -53,7 +53,10 @@ namespace MyRadio.Tests
         public void AddingAShowSavesItsTimesAndDays()
         {
             Start();
-            Do("appbar my shows", "appbar Add", "set txtbxShowName Sam and Sam", "set txtbxShowFreq 94.7",
+            Do("appbar my shows", "appbar Add", "appbar Ok", "set txtbxShowName Sam and Sam");
+            Assert.IsType<ShowAddEditPage>(Page);
+
+            Do("set txtbxShowFreq 94.7",
                 "pick tpShowStartTime 00:00", "pick tpShowStopTime 23:59", "tap chkBxMon", "tap chkBxWed", "tap chkBxFri", "appbar Ok");
 
             Assert.IsType<ShowList>(Page);
@@ -65,24 +68,27 @@ namespace MyRadio.Tests
         [InlineData("94.4", "无效的频率            ")]
         [InlineData("094.5", "无效的频率            ")]
         [InlineData("107.9", "频率不是在84.7-107.7之间               ")]
+        [InlineData("94.7x", "无效的频率            ")]
         [InlineData("94.7", "")]
         public void AddChecksTheFrequencyButNotForDuplicates(string frequency, string error)
         {
             SaveShows(AllDay(94.7, "Sam and Sam", "M"));
             Start();
-            Do("appbar my shows", "appbar Add", "set txtbxShowFreq " + frequency);
+            Do("appbar my shows", "appbar Add", "set txtbxShowName Sam", "set txtbxShowFreq " + frequency);
 
             Assert.Equal(error, Text("ErrorShowFreq"));
             Assert.Equal(error == "", Page.ApplicationBar.Buttons.Cast<ApplicationBarIconButton>().Single(b => b.Text == "Ok").IsEnabled);
         }
 
-        [Fact]
-        public void EditingAShowChangesItsTimeAndDaysInPlace()
+        [Theory]
+        [InlineData("Sam and Sam")]
+        [InlineData("Sam & Max #1 + 100%")]
+        public void EditingAShowChangesItsTimeAndDaysInPlace(string title)
         {
-            SaveShows(AllDay(94.7, "Sam and Sam", "Su-TU-Sa"));
+            SaveShows(AllDay(94.7, title, "Su-TU-Sa"));
             Start();
             Do("appbar my shows", "select MyShowList 0", "appbar Edit");
-            Assert.Equal("Sam and Sam", Text("ModeEditShowName"));
+            Assert.Equal(title, Text("ModeEditShowName"));
             Assert.Equal(Visibility.Collapsed, Named<TextBox>("txtbxShowName").Visibility);
             Assert.Equal(new bool?[] { true, false, true, false, false, false, true },
                 new[] { "Sun", "Mon", "Tues", "Wed", "Thur", "Fri", "Sat" }.Select(day => Named<CheckBox>("chkBx" + day).IsChecked));
@@ -90,7 +96,7 @@ namespace MyRadio.Tests
             Do("pick tpShowStartTime 06:30", "tap chkBxMon", "appbar Ok");
 
             string start = DateTime.Today.AddHours(6.5).ToShortTimeString();
-            Assert.Equal(new[] { "094.7;Su-M-TU-Sa;" + start + ";" + LastMinute + ";Sam and Sam" }, Saved("MyShowList.txt"));
+            Assert.Equal(new[] { "094.7;Su-M-TU-Sa;" + start + ";" + LastMinute + ";" + title }, Saved("MyShowList.txt"));
         }
     }
 }
