@@ -1062,14 +1062,14 @@ namespace MyRadio
 
             if (dayFound == true)
             {
-                // The hour test is inclusive at both ends. Minutes are checked only when start and
-                // stop fall in the same hour as now. For a 9:00-11:00 show, 10:45 and 11:50 both
-                // match, and a show from 9:15 to 9:30 matches at 9:20 but not at 9:40.
+                // The test is inclusive at both ends. Minutes are checked when start or stop falls
+                // in the same hour as now. For a 9:30-11:00 show, 10:45 and 11:00 match, while
+                // 9:05 and 11:50 do not.
                 if (myShowStart.Hour <= System.DateTime.Now.Hour && myShowStop.Hour >= System.DateTime.Now.Hour)
                 {
-                    if (myShowStart.Hour == System.DateTime.Now.Hour && myShowStop.Hour == System.DateTime.Now.Hour)
+                    if (myShowStart.Hour == System.DateTime.Now.Hour || myShowStop.Hour == System.DateTime.Now.Hour)
                     {
-                        if (myShowStart.Minute <= System.DateTime.Now.Minute && myShowStop.Minute >= System.DateTime.Now.Minute)
+                        if ((myShowStart.Hour < System.DateTime.Now.Hour || myShowStart.Minute <= System.DateTime.Now.Minute) && (myShowStop.Hour > System.DateTime.Now.Hour || myShowStop.Minute >= System.DateTime.Now.Minute))
                         {
                             foundShow = true;
                         }
