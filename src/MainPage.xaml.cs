@@ -1067,9 +1067,9 @@ namespace MyRadio
                 // 9:05 and 11:50 do not.
                 if (myShowStart.Hour <= System.DateTime.Now.Hour && myShowStop.Hour >= System.DateTime.Now.Hour)
                 {
-                    if (myShowStart.Hour == System.DateTime.Now.Hour || myShowStop.Hour == System.DateTime.Now.Hour)
+                    if (myShowStart.Hour == now.Hour || myShowStop.Hour == now.Hour)
                     {
-                        if ((myShowStart.Hour < System.DateTime.Now.Hour || myShowStart.Minute <= System.DateTime.Now.Minute) && (myShowStop.Hour > System.DateTime.Now.Hour || myShowStop.Minute >= System.DateTime.Now.Minute))
+                        if ((myShowStart.Hour < now.Hour || myShowStart.Minute <= now.Minute) && (myShowStop.Hour > now.Hour || myShowStop.Minute >= now.Minute))
                         {
                             foundShow = true;
                         }
