@@ -89,9 +89,7 @@ namespace MyRadio
         /// </summary>
         public double IncFreq()
         {
-            double myFreq = 0.0;
-            myFreq = this.Freq;
-            myFreq = myFreq + .1;
+            double myFreq = this.Freq + .1;
             if (myFreq > 105.00)
             {
                 myFreq = 89.00;
@@ -104,9 +102,8 @@ namespace MyRadio
             {
                 FMRadio.Instance.Frequency = this.Freq;
             }
-            catch (Exception err)
+            catch (Exception)
             {
-                err.Message.ToString();
             }
             
             return myFreq;
