@@ -122,7 +122,7 @@ namespace MyRadio
                         // doubles directly could miss that match.
                         if (station.Freq.ToString("000.0") == slider1.Value.ToString("000.0"))
                         {
-                            textBlock1.Text = station.StationName.ToString();
+                            textBlock1.Text = station.StationName;
                             break;
                         }
                         else
@@ -547,10 +547,9 @@ namespace MyRadio
         {
             // Get the radio on location from the file and
             // re-cast that button as a Station settings and tell the tuner to go to that station.
-            double presetFrequency = 0.0;
             // Without a matching preset the slider is left unchanged. Setting it retunes the radio
             // through ValueChanged.
-            presetFrequency = getStationButton(1);
+            double presetFrequency = getStationButton(1);
             if (presetFrequency > 0.0)
             {
                 slider1.Value = presetFrequency;
@@ -561,8 +560,7 @@ namespace MyRadio
         {
             // Get the radio on location from the file and
             // re-cast that button as a Station settings and tell the tuner to go to that station.
-            double presetFrequency = 0.0;
-            presetFrequency = getStationButton(2);
+            double presetFrequency = getStationButton(2);
             if (presetFrequency > 0.0)
             {
                 slider1.Value = presetFrequency;
@@ -573,8 +571,7 @@ namespace MyRadio
         {
             // Get the radio on location from the file and
             // re-cast that button as a Station settings and tell the tuner to go to that station.
-            double presetFrequency = 0.0;
-            presetFrequency = getStationButton(3);
+            double presetFrequency = getStationButton(3);
             if (presetFrequency > 0.0)
             {
                 slider1.Value = presetFrequency;
@@ -585,8 +582,7 @@ namespace MyRadio
         {
             // Get the radio on location from the file and
             // re-cast that button as a Station settings and tell the tuner to go to that station.
-            double presetFrequency = 0.0;
-            presetFrequency = getStationButton(4);
+            double presetFrequency = getStationButton(4);
             if (presetFrequency > 0.0)
             {
                 slider1.Value = presetFrequency;
@@ -596,14 +592,12 @@ namespace MyRadio
         // Navigate to the next page and populate the lists
         private void MyStationsMenu_Click(object sender, EventArgs e)
         {
-            string uriString = String.Format("/MyRadio;component/StationList.xaml");
-            this.NavigationService.Navigate(new Uri(uriString, UriKind.Relative));
+            this.NavigationService.Navigate(new Uri("/MyRadio;component/StationList.xaml", UriKind.Relative));
         }
 
         private void MyShowsMenu_Click(object sender, EventArgs e)
         {
-            string uriString = String.Format("/MyRadio;component/ShowList.xaml");
-            this.NavigationService.Navigate(new Uri(uriString, UriKind.Relative));
+            this.NavigationService.Navigate(new Uri("/MyRadio;component/ShowList.xaml", UriKind.Relative));
         }
 
         protected override void OnNavigatedFrom(NavigationEventArgs e)
@@ -636,8 +630,7 @@ namespace MyRadio
             // saved slider value and asks for the radio to be switched on.
             if (NavigationContext.QueryString.ContainsKey("MyRadioStation"))
             {
-                var strMyRadioStation = NavigationContext.QueryString["MyRadioStation"];
-                myRadioStation = strMyRadioStation;
+                myRadioStation = NavigationContext.QueryString["MyRadioStation"];
                 myRadioState = true;
             }
             // go and fetch the global state and populate the variables with them
@@ -711,7 +704,7 @@ namespace MyRadio
                     }
                     else
                     {
-                        slider1.Value = Convert.ToDouble(myRadioStation.ToString());
+                        slider1.Value = Convert.ToDouble(myRadioStation);
                     }
                 }
             }
@@ -756,7 +749,7 @@ namespace MyRadio
                             try
                             {
                                 myRadioDevice = new RadioDevice();
-                                slider1.Value = Convert.ToDouble(myRadioStation.ToString());
+                                slider1.Value = Convert.ToDouble(myRadioStation);
                                 myRadioDevice.RadioOn(slider1.Value);
                                 RadioPower.Content = AppResources.mpRadioOn;
                                 RadioPower.IsChecked = true;
@@ -1003,8 +996,8 @@ namespace MyRadio
             // StartTime and StopTime must parse as date-times. Only their Hour and Minute are used
             // below, and a value that does not parse throws out of this method and out of the
             // scan.
-            myShowStart = Convert.ToDateTime(checkThisShow.StartTime.ToString());
-            myShowStop = Convert.ToDateTime(checkThisShow.StopTime.ToString());
+            myShowStart = Convert.ToDateTime(checkThisShow.StartTime);
+            myShowStop = Convert.ToDateTime(checkThisShow.StopTime);
 
             // DayOfWeek is matched by case-sensitive codes: "M", "TU", "W", "TH", "F", "Sa" at the
             // end, and "Su" at the start. A show runs on a day when its code appears in the
@@ -1065,7 +1058,7 @@ namespace MyRadio
                 // The test is inclusive at both ends. Minutes are checked when start or stop falls
                 // in the same hour as now. For a 9:30-11:00 show, 10:45 and 11:00 match, while
                 // 9:05 and 11:50 do not.
-                if (myShowStart.Hour <= System.DateTime.Now.Hour && myShowStop.Hour >= System.DateTime.Now.Hour)
+                if (myShowStart.Hour <= now.Hour && myShowStop.Hour >= now.Hour)
                 {
                     if (myShowStart.Hour == now.Hour || myShowStop.Hour == now.Hour)
                     {
