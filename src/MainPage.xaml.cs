@@ -616,7 +616,7 @@ namespace MyRadio
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
 
-            object radioButton;
+            object stateValue;
             string myRadioStation = "";
             bool myRadioState = false;
             // Storage is reloaded on every visit, so stations and shows edited on the list pages
@@ -665,20 +665,20 @@ namespace MyRadio
             if (phoneAppService.State.ContainsKey("MyTunerRbtn"))
             {
                 if (phoneAppService.State.TryGetValue("MyTunerRbtn",
-                 out radioButton))
-                    rbtnTuner.IsChecked = (bool)radioButton;
+                 out stateValue))
+                    rbtnTuner.IsChecked = (bool)stateValue;
             }
             if (phoneAppService.State.ContainsKey("MyShowsRbtn"))
             {
                 if (phoneAppService.State.TryGetValue("MyShowsRbtn",
-                 out radioButton))
-                    rbtnShows.IsChecked = (bool)radioButton;
+                 out stateValue))
+                    rbtnShows.IsChecked = (bool)stateValue;
             }
             if (phoneAppService.State.ContainsKey("MyStationsRbtn"))
             {
                 if (phoneAppService.State.TryGetValue("MyStationsRbtn",
-                 out radioButton))
-                    rbtnStations.IsChecked = (bool)radioButton;
+                 out stateValue))
+                    rbtnStations.IsChecked = (bool)stateValue;
             }
             else
             {
@@ -694,13 +694,13 @@ namespace MyRadio
             if (phoneAppService.State.ContainsKey("MyRadioStation"))
             {
                 if (phoneAppService.State.TryGetValue("MyRadioStation",
-                 out radioButton))
+                 out stateValue))
                 {
                     if (myRadioStation == "")
                     {
                         // The saved state is a double, written in OnNavigatedFrom. The query
                         // string value is text and has to be parsed.
-                        slider1.Value = (double)radioButton;
+                        slider1.Value = (double)stateValue;
                     }
                     else
                     {
@@ -717,9 +717,9 @@ namespace MyRadio
             if (phoneAppService.State.ContainsKey("MyRadioPower"))
             {
                 if (phoneAppService.State.TryGetValue("MyRadioPower",
-                 out radioButton))
+                 out stateValue))
                 {
-                    RadioPower.IsChecked = (bool)radioButton;
+                    RadioPower.IsChecked = (bool)stateValue;
                     if (RadioPower.IsChecked == true && RadioPower.IsChecked.HasValue)
                     {
                         RadioPower.Content = AppResources.mpRadioOn;
