@@ -79,13 +79,13 @@ namespace MyRadio
                         // this order by GetShowList.
                         fileString.Append(show.Freq.ToString("000.0"));
                         fileString.Append(";");
-                        fileString.Append(show.DayOfWeek.ToString());
+                        fileString.Append(show.DayOfWeek);
                         fileString.Append(";");
                         fileString.Append(show.StartTime);
                         fileString.Append(";");
                         fileString.Append(show.StopTime);
                         fileString.Append(";");
-                        fileString.Append(show.Title.ToString());
+                        fileString.Append(show.Title);
                         fw.WriteLine(fileString.ToString());
 
 

@@ -105,7 +105,7 @@ namespace MyRadio
                freq = _station.Freq.ToString("000.0");
                // Passes the frequency as "000.0" text, which is also the format in the file, so
                // the edit page can match it as a string.
-               myQueryString = string.Format("/MyRadio;component/StationAddEditPage.xaml?F=EDIT&Freq=") + freq;
+               myQueryString = "/MyRadio;component/StationAddEditPage.xaml?F=EDIT&Freq=" + freq;
                NavigationService.Navigate(new Uri(myQueryString, UriKind.Relative));
 
             }
@@ -115,7 +115,7 @@ namespace MyRadio
         {
             string myQueryString;
 
-            myQueryString = string.Format("/MyRadio;component/StationAddEditPage.xaml?F=ADD");
+            myQueryString = "/MyRadio;component/StationAddEditPage.xaml?F=ADD";
 
 
             NavigationService.Navigate(new Uri(myQueryString, UriKind.Relative));
