@@ -114,9 +114,8 @@ namespace MyRadio
                         // need a leading 1, and the tenths digit must be odd. For example, 101.1
                         // and 88.5 pass, while 88.4 and 88.5x fail.
                         Regex regex = new Regex(@"^([1][0-9][0-9][.][13579]|[0-9][0-9][.][13579])$");
-                        string num = value;
                         Match match;
-                        match = regex.Match(num);
+                        match = regex.Match(value);
                         if (!match.Success)
                         {
                             ErrorShowFreq.Text = "无效的频率            ";
@@ -131,7 +130,7 @@ namespace MyRadio
                             }
                         }
 
-                        else if (Convert.ToDouble(num) <= 99.9 & num.Length > 4)
+                        else if (Convert.ToDouble(value) <= 99.9 & value.Length > 4)
                         {
                             ErrorShowFreq.Text = "无效的频率            ";
                             txtbxShowFreq.BorderThickness = new Thickness(5);
@@ -144,7 +143,7 @@ namespace MyRadio
                                 }
                             }
                         }
-                        else if (Convert.ToDouble(num) > 107.7 | Convert.ToDouble(num) < 84.7)
+                        else if (Convert.ToDouble(value) > 107.7 | Convert.ToDouble(value) < 84.7)
                         {
                             ErrorShowFreq.Text = "频率不是在84.7-107.7之间               ";
                             txtbxShowFreq.BorderThickness = new Thickness(5);
@@ -261,10 +260,8 @@ namespace MyRadio
                                             editShow.StartTime = show.StartTime;
                                             editShow.StopTime = show.StopTime;
 
-                                            DateTime tmpTestStart = Convert.ToDateTime(show.StartTime);
-                                            DateTime tmpTestStop = Convert.ToDateTime(show.StopTime);
-                                            tpShowStartTime.Value = tmpTestStart;
-                                            tpShowStopTime.Value = tmpTestStop;
+                                            tpShowStartTime.Value = Convert.ToDateTime(show.StartTime);
+                                            tpShowStopTime.Value = Convert.ToDateTime(show.StopTime);
                                             txtBlkFreq.Text = "Show Station Frequency";
                                             txtBlkShowName.Text = "Show Name";
                                             txtbxShowName.Text = show.Title;
@@ -345,7 +342,7 @@ namespace MyRadio
 
         private void tpShowStopTime_ValueChanged(object sender, DateTimeValueChangedEventArgs e)
         {
-                        string tmpOld = e.OldDateTime.Value.ToShortTimeString();
+            string tmpOld = e.OldDateTime.Value.ToShortTimeString();
             if (tmpOld == OldTime)
             {
                 editShow.StopTime = e.NewDateTime.Value.ToShortTimeString();

@@ -313,7 +313,7 @@ namespace MyRadio
                 editStation = new Station();
 
                 editStation.StationName = txtBxStationName.Text;
-                editStation.Freq = Convert.ToDouble(txtBxFrequency.Text.ToString());
+                editStation.Freq = Convert.ToDouble(txtBxFrequency.Text);
                 editStation.MyRadioPushButton = " ";
 
                 // These checks run in order without else, so if more than one were checked the
@@ -415,7 +415,6 @@ namespace MyRadio
             set
             {
                 Regex re;
-                string subject;
                 Match m;
 
                 try
@@ -427,8 +426,7 @@ namespace MyRadio
                         // must be odd: "98.5" and "101.3" match, "98.4", "98.5x" and "101.15" do
                         // not.
                         re = new Regex("^([1][0-9][0-9][.][13579]|[0-9][0-9][.][13579])$");
-                        subject = value;
-                        m = re.Match(subject);
+                        m = re.Match(value);
 
                         if (!m.Success)
                         {
