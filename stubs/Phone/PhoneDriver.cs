@@ -205,8 +205,8 @@ namespace Phone
         }
 
         /// <summary>
-        /// Runs the app's code; an exception out of it is raised as Application.UnhandledException and, unhandled,
-        /// ends the app.
+        /// Runs the app's code; an exception out of it is raised as Application.UnhandledException and ends the app,
+        /// since MyRadio's handler leaves it unhandled.
         /// </summary>
         private void Run(Action action)
         {
@@ -216,11 +216,9 @@ namespace Phone
             }
             catch (Exception)
             {
-                if (!app.OnUnhandledException())
-                {
-                    Running = false;
-                    throw;
-                }
+                app.OnUnhandledException();
+                Running = false;
+                throw;
             }
         }
 

@@ -40,17 +40,12 @@ namespace System.Windows
 
         public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;
 
-        /// <summary>
-        /// Raises UnhandledException and tells whether a handler marked the exception handled.
-        /// </summary>
-        internal bool OnUnhandledException()
+        internal void OnUnhandledException()
         {
-            ApplicationUnhandledExceptionEventArgs args = new ApplicationUnhandledExceptionEventArgs();
             if (UnhandledException != null)
             {
-                UnhandledException(this, args);
+                UnhandledException(this, new ApplicationUnhandledExceptionEventArgs());
             }
-            return args.Handled;
         }
 
         public static void LoadComponent(object component, Uri resourceLocator)
@@ -74,7 +69,6 @@ namespace System.Windows
 
     public class ApplicationUnhandledExceptionEventArgs : EventArgs
     {
-        public bool Handled { get; set; }
     }
 
     /// <summary>
